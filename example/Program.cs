@@ -41,9 +41,16 @@ public static class Program
 		Host.Frame(frame);
 	}
 
-	public static void Run(string command)
+	public static void Run(params string[] commands)
 	{
-		string[] words = command.Trim().Split(' ');
+		foreach(string command in commands)
+		{
+			Command(command.Trim().Split(' '));
+		}
+	}
+
+	static void Command(string[] words)
+	{
 		switch(words[0])
 		{
 		case "click":
