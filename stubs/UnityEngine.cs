@@ -446,7 +446,7 @@ namespace UnityEngine
 			}
 			foreach(string message in new[] { "Update", "LateUpdate" })
 			{
-				foreach(MonoBehaviour behaviour in live.Where(b => b && b.gameObject))
+				foreach(MonoBehaviour behaviour in live.Where(b => b))
 				{
 					Call(behaviour, message);
 				}
