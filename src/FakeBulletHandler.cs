@@ -28,6 +28,8 @@ public class FakeBulletHandler : MonoBehaviour
 
 	bool firstcheck;
 
+	bool hitDone;
+
 	void Update () 
 	{
 		// firstcheck is set only once a hit point has been seen, so this returns the camera only
@@ -63,8 +65,9 @@ public class FakeBulletHandler : MonoBehaviour
 
 			// The first frame inside this band spawns blood, applies damage and schedules
 			// destruction; a bullet that jumps past the band in one frame skips all three.
-			if( dis > 0.5f && dis <= 1f)
+			if( dis > 0.5f && dis <= 1f && hitDone == false)
 			{
+				hitDone = true;
 				GameObject bloodEffect3 = Instantiate(Resources.Load("WhiteBlood")) as GameObject;
 				bloodEffect3.transform.position = SlowMotionCam.hitPointObj.transform.position;
 

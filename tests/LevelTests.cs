@@ -82,9 +82,10 @@ public class LevelTests
 		Assert.True(SlowMotionCam.height < height);
 		Vector3 enemy = GameObject.Find("Enemy1").transform.position;
 		Assert.Equal(enemy + new Vector3(0, SlowMotionCam.height, -SlowMotionCam.distance), GameObject.Find("SlowMotionCam").transform.position);
-		GameObject[] splats = Host.objects.Where(o => o.name == "BloodSplat(Clone)").ToArray();
-		Assert.All(splats, splat => Assert.Equal(enemy + new Vector3(0, -1, 0), splat.transform.position));
-		Assert.All(splats, splat => Assert.Equal(160, splat.transform.localScale.x, 3));
+		Assert.Single(Host.objects, o => o.name == "WhiteBlood(Clone)");
+		GameObject splat = Assert.Single(Host.objects, o => o.name == "BloodSplat(Clone)");
+		Assert.Equal(enemy + new Vector3(0, -1, 0), splat.transform.position);
+		Assert.Equal(160, splat.transform.localScale.x, 3);
 		Program.Run("wait 1");
 		Assert.Equal("ResultContract", Application.loadedLevelName);
 		Assert.Equal(2, PlayerPrefs.GetInt("ContractLockNo"));
