@@ -461,12 +461,12 @@ public class GameManager : MonoBehaviour {
 		Debug.Log(noOfEnemyToKill);
 	}
 
-	private void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight) 
+	private void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight) 
 	{	
-		Debug.Log(guitextureName.name);
+		Debug.Log(texture.name);
 		//code to fit texture to screen
-		guitextureName.pixelInset = new Rect(0,0, (Screen.width * (textureWidth / buildTexPageWidth)),
-		                                     (Screen.height * (textureHeight / buildTexPageHeight)));
+		texture.pixelInset = new Rect(0,0, (Screen.width * (textureWidth / buildTexPageWidth)),
+		                              (Screen.height * (textureHeight / buildTexPageHeight)));
 		
 	}
 }

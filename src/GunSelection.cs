@@ -368,9 +368,9 @@ public class GunSelection : MonoBehaviour
 			GunObj[i].SetActive(false);
 		}	
 	}
-	void GuiTextureSizer(GUITexture guitextureName,float textureWidth,float textureHeight)
+	void GuiTextureSizer(GUITexture texture,float textureWidth,float textureHeight)
 	{
 		//This will proportionally set the users screen size according to the size configured by the developer
-		guitextureName.pixelInset = new Rect(0f,0f,Screen.width * (textureWidth/buildTexPageWidth   ),Screen.height* (textureHeight/buildTexPageHeight  ));
+		texture.pixelInset = new Rect(0f,0f,Screen.width * (textureWidth/buildTexPageWidth   ),Screen.height* (textureHeight/buildTexPageHeight  ));
 	}
 }
