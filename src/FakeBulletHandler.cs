@@ -68,8 +68,8 @@ public class FakeBulletHandler : MonoBehaviour
 			if( dis > 0.5f && dis <= 1f && hitDone == false)
 			{
 				hitDone = true;
-				GameObject bloodEffect3 = Instantiate(Resources.Load("WhiteBlood")) as GameObject;
-				bloodEffect3.transform.position = SlowMotionCam.hitPointObj.transform.position;
+				GameObject bloodEffect = Instantiate(Resources.Load("WhiteBlood")) as GameObject;
+				bloodEffect.transform.position = SlowMotionCam.hitPointObj.transform.position;
 
 				if(SlowMotionCam.rootObj.GetComponent<StatusSniper>())
 				{

@@ -249,16 +249,16 @@ public class GameManager : MonoBehaviour {
 
 	private void CallOnlyDieForSplatBlood()
 	{
-		GameObject bloodEffect2 = Instantiate (Resources.Load ("BloodSplat")) as GameObject;
+		GameObject bloodEffect = Instantiate (Resources.Load ("BloodSplat")) as GameObject;
 		
 		// Unlike the focus case, the height here is the root height with no offset.
-		Vector3 hipVector2 = new Vector3(rootObjDefault.transform.FindChild ("mixamorig:Hips").transform.position.x,
+		Vector3 hipVector = new Vector3(rootObjDefault.transform.FindChild ("mixamorig:Hips").transform.position.x,
 		                                   rootObjDefault.transform.position.y ,
 		                                   rootObjDefault.transform.FindChild ("mixamorig:Hips").transform.position.z);
 		
-		bloodEffect2.transform.position = rootObjDefault.transform.position;
+		bloodEffect.transform.position = rootObjDefault.transform.position;
 		
-		bloodEffect2.transform.position = hipVector2;
+		bloodEffect.transform.position = hipVector;
 	}
 
 	private void CallODFFB()
@@ -268,15 +268,15 @@ public class GameManager : MonoBehaviour {
 
 	private void CallOnlyDieForFireBlood()
 	{
-		GameObject bloodEffect2 = Instantiate (Resources.Load ("BloodSplat")) as GameObject;
+		GameObject bloodEffect = Instantiate (Resources.Load ("BloodSplat")) as GameObject;
 		
-		Vector3 hipVector2 = new Vector3(rootObjDefault.transform.FindChild ("mixamorig:Hips").transform.position.x,
+		Vector3 hipVector = new Vector3(rootObjDefault.transform.FindChild ("mixamorig:Hips").transform.position.x,
 		                                 rootObjDefault.transform.position.y ,
 		                                 rootObjDefault.transform.FindChild ("mixamorig:Hips").transform.position.z);
 		
-		bloodEffect2.transform.position = rootObjDefault.transform.position;
+		bloodEffect.transform.position = rootObjDefault.transform.position;
 		
-		bloodEffect2.transform.position = hipVector2;
+		bloodEffect.transform.position = hipVector;
 	}
 
 	private void CheckLevelComplete()
