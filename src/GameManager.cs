@@ -54,10 +54,10 @@ public class GameManager : MonoBehaviour {
 		// it.
 		Invoke("HideGunsByTime",0.25f);
 		Invoke("HideControls",0.25f);
-		iTween.MoveTo(helpObj.gameObject,iTween.Hash("x",-0.25f,"time",0.1,"delay",0.1,"easetype","easeInQuad")); 
+		iTween.MoveTo(helpObj,iTween.Hash("x",-0.25f,"time",0.1,"delay",0.1,"easetype","easeInQuad")); 
 		yield return new WaitForSeconds(8);
 		Invoke("ShowGunForPause",0.15f);
-		iTween.MoveTo(helpObj.gameObject,iTween.Hash("x",-8,"time",0.1,"delay",0.1,"easetype","easeInQuad")); 
+		iTween.MoveTo(helpObj,iTween.Hash("x",-8,"time",0.1,"delay",0.1,"easetype","easeInQuad")); 
 		Invoke("ShowControls",0.25f);
 		// The contract timer starts only after the help has finished, about twelve seconds after
 		// Start, plus levelFailTime.
