@@ -54,7 +54,7 @@ public class GunSelection : MonoBehaviour
 		gunDetailText.fontSize=Screen.width/36;
 		gunEDetailText.fontSize=Screen.width/36;
 		
-		GuiTextureSizer(bgTexture,1280,800);
+		GuiTextureSizer(bgTexture,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(nextGui,214,64);
 		GuiTextureSizer(backGui,166,98);
 		GuiTextureSizer(preGui,214,64);
