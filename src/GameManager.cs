@@ -316,10 +316,10 @@ public class GameManager : MonoBehaviour {
 	/// The seven-second wait lets the slow-motion shot and blood effects play before the result
 	/// scene loads.
 	/// </summary>
-	private IEnumerator LevelComplete(string s)
+	private IEnumerator LevelComplete(string resultLevel)
 	{
 		yield return new WaitForSeconds(7);
-		Application.LoadLevel(s);
+		Application.LoadLevel(resultLevel);
 		Debug.Log("LevelComplete");
 	}
 
