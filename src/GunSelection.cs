@@ -192,9 +192,9 @@ public class GunSelection : MonoBehaviour
 			}
 		}
 	}
-	void  CheckPurchase(int val)
+	void  CheckPurchase(int gunNo)
 	{
-		switch(val)
+		switch(gunNo)
 		{
 			case 1:
 			{
